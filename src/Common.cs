@@ -266,7 +266,8 @@ public enum StoreProductType
     LikeForReward,
     FollowForReward,
     WatchForReward,
-    RestorePurchases
+    RestorePurchases,
+    Default
 }
 
 /// <summary>

@@ -71,7 +71,7 @@ public class InfoBox : FContainer, FSingleTouchableInterface
 		
 		_btnOK = new ButtonPopUp(ButtonPopUpType.OK, false);
 		_btnOK.SetPosition(_in.x + (_type == InfoBoxType.CancelOK ? 75f : 0f), _in.y - _in.GetHeight()/2f);
-		_btnCancel.sortZ = 10f;
+		_btnOK.sortZ = 10f;
 		if(_type == InfoBoxType.CancelOK || _type == InfoBoxType.OK)
 		{
 			_cont.AddChild(_btnOK);
@@ -112,7 +112,7 @@ public class InfoBox : FContainer, FSingleTouchableInterface
 			      		RemoveFromContainer();
 						// Only the Cancel button is taken off here; Open re-adds whichever buttons
 						// the next type needs.
-						RemoveChild(_btnCancel);
+						_cont.RemoveChild(_btnCancel);
 						_text.text=string.Empty;
 						_isOpened = false;
 						if (OnClose != null) {OnClose();}

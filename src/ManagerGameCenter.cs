@@ -53,7 +53,7 @@ public class ManagerGameCenter : MonoBehaviour
             PlayGameServices.submitScore( "LEADERBOARD_ID", newRecord );
         }
     }
-    public void PostAchievement( GameAchievementName name, int percent )
+    public void PostAchievement( GameAchievementName name, int percent = 100 )
     {
         if ( _isReady )
         {

@@ -131,7 +131,7 @@ public class ManagerLifes : MonoBehaviour
     }
     public void Give1Life()
     {
-        Give5Lives();
+        SetLifesAvailable( _lifesAvailable + 1 );
     }
     private void SetLifesAvailable( int lifes )
     {

@@ -111,9 +111,8 @@ public class PageGame : Page, FMultiTouchableInterface {
 			if(_powerTimeBar.GetPercentage()>0.8f)			_hero.SetEmotion(HeroEmotion.SuperAwesomeFullTummyHappienoza);
 		}
 
-		// EndGame can fire on several frames before the page changes; _PAUSE does not guard this
-		// check.
-		if(_powerTimeBar.NoMoreTime()){
+		// EndGame sets _PAUSE, so the game ends once while the end page is on its way.
+		if(_powerTimeBar.NoMoreTime() && !Main._PAUSE){
 			EndGame();
 		}
 		

@@ -95,21 +95,19 @@ public class PageMenu : Page, FMultiTouchableInterface {
 	public void AnimLogo(){
 
 		// One random angle per cycle keeps the wiggle symmetric, and the chain restarts itself
-		// from t3's completion.
+		// once, from t4's completion.
 		float angle = RXRandom.Range(5f,15f);
 
 		Tween t1 = new Tween(_logo,0.1f,new TweenConfig().floatProp("rotation",angle));
 		Tween t2 = new Tween(_logo,0.2f,new TweenConfig().floatProp("rotation",-angle));
-		Tween t3 = new Tween(_logo,0.2f,new TweenConfig().floatProp("rotation",angle).onComplete(delegate (AbstractTween at) {
+		Tween t3 = new Tween(_logo,0.2f,new TweenConfig().floatProp("rotation",angle));
+		Tween t4 = new Tween(_logo,0.1f,new TweenConfig().floatProp("rotation",0f).onComplete(delegate (AbstractTween at) {
 			
 			AnimLogo();
 			
 		}));
-		Tween t4 = new Tween(_logo,0.1f,new TweenConfig().floatProp("rotation",0f));
 
 		TweenChain _ch = new TweenChain();
-		// t2 and t3 are appended twice, so t3's completion, and with it AnimLogo, can run more
-		// than once per cycle.
 		_ch.appendDelay(RXRandom.Range(3f,10f)).append(t1).append(t2).append(t3).append(t2).append(t3).append(t4);
 		_ch.play();
 
@@ -175,14 +173,13 @@ public class PageMenu : Page, FMultiTouchableInterface {
 				
 				if(_pointsBar.MyGetTextureRect().Contains(_pointsBar.MyGetLocalTouchPosition(touch))){
 					
-					// Bounces the bar before opening the leaderboard; it ends at scale 0.9 and is
-					// not restored.
+					// Bounces the bar before opening the leaderboard; it ends at its own scale, 1.
 					Go.to(_pointsBar, 0.1f, new TweenConfig().
 					      floatProp("scale", 1.1f).
 					      onComplete(delegate (AbstractTween at) {
 						
 						Go.to(_pointsBar, 0.1f, new TweenConfig().
-						      floatProp("scale", 0.9f).
+						      floatProp("scale", 1f).
 						      onComplete(delegate (AbstractTween at2) {
 							
 							Main.MANAGER_GAMECENTER.ShowLeaderboard();

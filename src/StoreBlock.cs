@@ -131,7 +131,7 @@ public class StoreBlock : FContainer
         _price = new FLabel(isMoney ? "Small" : "Coins", _sp.GetPrice());
         _price.alignment = FLabelAlignment.Right;
         _price.SetPosition(isMoney ? _up.width / 2 - 8 : _coin.x - _coin.width - 3, _top.y - 4);
-        _price.color = isMoney ? ManagerColor.Get(MyColor.CoinMeat) : ManagerColor.Get(MyColor.PriceCoins);
+        _price.color = isMoney ? ManagerColor.Get(MyColor.MoneyReal) : ManagerColor.Get(MyColor.MoneyCoins);
         _price.sortZ = 5;
 
         AddChild(_price);

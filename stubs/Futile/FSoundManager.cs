@@ -1,0 +1,13 @@
+// Stand-in for Futile's sound manager (see Futile.cs): there is no audio here, a played sound is
+// printed.
+public static class FSoundManager
+{
+	public static void PreloadSound(string resourceName)
+	{
+	}
+
+	public static void PlaySound(string resourceName)
+	{
+		Console.WriteLine("sound: " + resourceName);
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Etcetera plugin's event hub: EtceteraAndroid raises this synchronously.
+public static class EtceteraAndroidManager
+{
+	public static event Action<string> alertButtonClickedEvent;
+
+	internal static void raiseAlertButtonClicked(string button)
+	{
+		alertButtonClickedEvent?.Invoke(button);
+	}
+}

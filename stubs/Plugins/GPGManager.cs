@@ -1,0 +1,11 @@
+// Stand-in for the Play Games plugin's event hub: PlayGameServices raises these synchronously.
+public static class GPGManager
+{
+	public static event Action<string> authenticationSucceededEvent;
+	public static event Action<string> authenticationFailedEvent;
+
+	internal static void raiseAuthenticationSucceeded(string info)
+	{
+		authenticationSucceededEvent?.Invoke(info);
+	}
+}

@@ -1,0 +1,213 @@
+using System.Globalization;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The game started in the player as a user starts it, with the PlayerPrefs given (none else)
+/// and what the stand-ins print captured.
+/// </summary>
+public sealed class Session : IDisposable
+{
+	private static readonly TextWriter _console = Console.Out;
+	private readonly StringWriter _out = new StringWriter();
+	public Player player;
+
+	/// <summary>
+	/// Key and value pairs to find in PlayerPrefs at the start.
+	/// </summary>
+	public Session(params object[] prefs)
+	{
+		PlayerPrefs.DeleteAll();
+		for (int i = 0; i < prefs.Length; i += 2)
+		{
+			if (prefs[i + 1] is int n)
+			{
+				PlayerPrefs.SetInt((string)prefs[i], n);
+			}
+			else
+			{
+				PlayerPrefs.SetString((string)prefs[i], prefs[i + 1].ToString());
+			}
+		}
+		Console.SetOut(_out);
+		Begin();
+	}
+
+	/// <summary>
+	/// Prefs for a player who has seen the EU notice and the tutorial.
+	/// </summary>
+	public static object[] Seen(params object[] more)
+	{
+		return new object[] { "EUCookie", "false", "FirstRun", 1 }.Concat(more).ToArray();
+	}
+
+	private void Begin()
+	{
+		player = new Player();
+		player.Frame();
+	}
+
+	private void End()
+	{
+		if (Main.Shared()._currentPage != null)
+		{
+			Main.Shared()._currentPage.End();
+		}
+		player.Quit();
+	}
+
+	/// <summary>
+	/// Closes the program and starts it again, PlayerPrefs kept.
+	/// </summary>
+	public void Restart()
+	{
+		End();
+		Begin();
+	}
+
+	public void Dispose()
+	{
+		End();
+		Console.SetOut(_console);
+	}
+
+	public string Output { get { return _out.ToString(); } }
+
+	public int Count(string line)
+	{
+		return Output.Split('\n').Count(l => l == line);
+	}
+
+	public void ClearOutput()
+	{
+		_out.GetStringBuilder().Clear();
+	}
+
+	public PageType Page { get { return Main.Shared()._currentPageType; } }
+
+	public string Screen { get { return player.Render(); } }
+
+	public void Wait(float seconds)
+	{
+		player.Wait(seconds);
+	}
+
+	public void Tap(float x, float y, float wait = 0.5f)
+	{
+		player.Tap(x, y);
+		player.Wait(wait);
+	}
+
+	public void Escape(float wait = 0.5f)
+	{
+		player.KeyEscape();
+		player.Wait(wait);
+	}
+
+	/// <summary>
+	/// The listing's lines of the sprite or label with this element or text (a label's text in
+	/// quotes): kind, name, centre and size.
+	/// </summary>
+	public List<Drawn> All(string name = null)
+	{
+		List<Drawn> found = new List<Drawn>();
+		foreach (string line in Screen.Split('\n'))
+		{
+			Match m = Regex.Match(line, "^(\\w+) (\".*\"|\\S+) (-?\\d+),(-?\\d+) (?:(\\d+)x(\\d+))?");
+			if (m.Success && (name == null || m.Groups[2].Value == name))
+			{
+				found.Add(new Drawn { name = m.Groups[2].Value, x = int.Parse(m.Groups[3].Value), y = int.Parse(m.Groups[4].Value), width = m.Groups[5].Success ? int.Parse(m.Groups[5].Value) : 0, height = m.Groups[6].Success ? int.Parse(m.Groups[6].Value) : 0, line = line });
+			}
+		}
+		return found;
+	}
+
+	public Drawn Find(string name)
+	{
+		List<Drawn> found = All(name);
+		Assert.True(found.Count > 0, name + " is not on the screen:\n" + Screen);
+		return found[found.Count - 1];
+	}
+
+	public bool Shows(string name)
+	{
+		return All(name).Count > 0;
+	}
+
+	public void TapOn(string name, float wait = 0.5f)
+	{
+		Drawn d = Find(name);
+		Tap(d.x, d.y, wait);
+	}
+
+	/// <summary>
+	/// From the splash to the menu, the EU notice dismissed if it shows.
+	/// </summary>
+	public void ToMenu()
+	{
+		Wait(3.2f);
+		if (PlayerPrefs.GetString("EUCookie") == "true")
+		{
+			player.Command("alert OK, close");
+		}
+		Assert.Equal(PageType.Menu, Page);
+	}
+
+	public void Play()
+	{
+		ToMenu();
+		TapOn("btn_play");
+		Assert.Equal(PageType.Game, Page);
+	}
+
+	/// <summary>
+	/// The treat that the cloud shows: drawn at 0.8 of a flying one's size.
+	/// </summary>
+	public string Wanted()
+	{
+		return All().First(d => d.name.StartsWith("ic_") && d.width == 48).name;
+	}
+
+	/// <summary>
+	/// Waits for a flying treat that is (or is not) the wanted one to be well on the screen, clear of
+	/// the others, and taps it; false if none came in time.
+	/// </summary>
+	public bool TapTreat(bool wanted, float seconds = 12f)
+	{
+		for (int frame = 0; frame < seconds * 60; frame++)
+		{
+			List<Drawn> all = All();
+			Drawn cloud = all.FirstOrDefault(d => d.name.StartsWith("ic_") && d.width == 48);
+			List<Drawn> flying = all.Where(d => d.name.StartsWith("ic_") && d.width == 60).ToList();
+			Drawn treat = cloud == null ? null : flying.FirstOrDefault(d => d.x > 40 && d.x < 320 && (d.name == cloud.name) == wanted && flying.Count(o => Math.Abs(o.x - d.x) < 60 && Math.Abs(o.y - d.y) < 60) == 1);
+			if (treat != null)
+			{
+				Tap(treat.x, treat.y, 0.02f);
+				return true;
+			}
+			player.Frame();
+		}
+		return false;
+	}
+
+	public int Coins { get { return PlayerPrefs.GetInt("Coins"); } }
+	public int Lives { get { return PlayerPrefs.GetInt("LifesAvailable"); } }
+
+	public static string Ago(double minutes)
+	{
+		return DateTime.Now.AddMinutes(-minutes).ToString();
+	}
+}
+
+public class Drawn
+{
+	public string name;
+	public int x;
+	public int y;
+	public int width;
+	public int height;
+	public string line;
+}
