@@ -33,10 +33,10 @@ public class JobTests
 			s.Wait(2f);
 			Assert.InRange(s.All("bar_line")[1].width, 140, 165);
 			s.ClearOutput();
-			Assert.True(s.TapTreat(true));
+			int mood = s.RightTreat();
 			Assert.Contains("sound: kitty", s.Output);
 			Assert.InRange(s.All("bar_line")[1].width, 169, 170);
-			Assert.True(s.Coins > 0);
+			Assert.Equal(mood, s.Coins);
 			Assert.True(Main.MANAGER_POINTS.GetThisGamePoints() > 0);
 			Assert.False(s.Shows("cloud_body"));
 			s.Wait(0.6f);

@@ -163,34 +163,83 @@ public sealed class Session : IDisposable
 		Assert.Equal(PageType.Game, Page);
 	}
 
-	/// <summary>
-	/// The treat that the cloud shows: drawn at 0.8 of a flying one's size.
-	/// </summary>
-	public string Wanted()
+	public List<IceCream> Flying()
 	{
-		return All().First(d => d.name.StartsWith("ic_") && d.width == 48).name;
+		Page page = Main.Shared()._currentPage;
+		for (int i = 0; i < page.GetChildCount(); i++)
+		{
+			if (page.GetChildAt(i) is FlyingIceCreams flying)
+			{
+				return flying._icecreams;
+			}
+		}
+		throw new InvalidOperationException("no FlyingIceCreams on the page");
 	}
 
 	/// <summary>
-	/// Waits for a flying treat that is (or is not) the wanted one to be well on the screen, clear of
-	/// the others, and taps it; false if none came in time.
+	/// A flying treat well on the screen with no other treat over it, that is (or is not) the one
+	/// the cloud shows.
 	/// </summary>
-	public bool TapTreat(bool wanted, float seconds = 12f)
+	private IceCream ClearTreat(bool wanted)
 	{
-		for (int frame = 0; frame < seconds * 60; frame++)
+		List<IceCream> flying = Flying();
+		// The cloud's treat is drawn at 0.8 of a flying one's size.
+		string cloud = All().FirstOrDefault(d => d.name.StartsWith("ic_") && d.width == 48)?.name;
+		if (cloud == null)
 		{
-			List<Drawn> all = All();
-			Drawn cloud = all.FirstOrDefault(d => d.name.StartsWith("ic_") && d.width == 48);
-			List<Drawn> flying = all.Where(d => d.name.StartsWith("ic_") && d.width == 60).ToList();
-			Drawn treat = cloud == null ? null : flying.FirstOrDefault(d => d.x > 40 && d.x < 320 && (d.name == cloud.name) == wanted && flying.Count(o => Math.Abs(o.x - d.x) < 60 && Math.Abs(o.y - d.y) < 60) == 1);
-			if (treat != null)
+			return null;
+		}
+		for (int i = flying.Count - 1; i >= 0; i--)
+		{
+			IceCream ic = flying[i];
+			if (("ic_" + (int)ic._set + "_" + ic._iceCreamNum == cloud) == wanted && ic.x > 40 && ic.x < 320 && !flying.Where((o, j) => j != i).Any(o => Math.Abs(o.x - ic.x) < 30 && Math.Abs(o.y - ic.y) < 30))
 			{
-				Tap(treat.x, treat.y, 0.02f);
-				return true;
+				return ic;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Taps the treat that the cloud shows once one is clear on the screen, and gives the mood shown
+	/// then (mouth_N: N coins before the pet's gift). The lanes deal their treats at random, so in
+	/// about 2% of games it is not there within 10 s (while the mood is still 1 or more): then a new
+	/// game is started.
+	/// </summary>
+	public int RightTreat()
+	{
+		for (int frame = 1; frame < 1800; frame++)
+		{
+			IceCream ic = ClearTreat(true);
+			if (ic != null)
+			{
+				int mood = All().First(d => d.name.Length == 7 && d.name.StartsWith("mouth_")).name[6] - '0';
+				Tap(ic.x, ic.y, 0.02f);
+				return mood;
 			}
 			player.Frame();
+			if (frame % 600 == 0)
+			{
+				Main.Shared().GoToPage(PageType.Game);
+			}
 		}
-		return false;
+		throw new InvalidOperationException("the wanted treat did not come");
+	}
+
+	/// <summary>
+	/// Taps a wrong treat: the game ends and the end page opens.
+	/// </summary>
+	public void WrongTreat()
+	{
+		IceCream ic = null;
+		for (int frame = 0; frame < 600 && ic == null; frame++)
+		{
+			player.Frame();
+			ic = ClearTreat(false);
+		}
+		Assert.NotNull(ic);
+		Tap(ic.x, ic.y, 0.5f);
+		Assert.Equal(PageType.End, Page);
 	}
 
 	public int Coins { get { return PlayerPrefs.GetInt("Coins"); } }

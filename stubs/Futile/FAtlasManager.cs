@@ -1,6 +1,10 @@
 // Stand-in for Futile's atlas manager (see Futile.cs). The art is missing: each atlas, image and
 // font is a plain text file under Resources/ that gives the elements' sizes in points.
+using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 
 public class FAtlasElement
 {

@@ -1,4 +1,7 @@
 // Stand-in for Futile's nodes and containers (see Futile.cs).
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class FNode

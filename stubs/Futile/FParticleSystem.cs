@@ -1,4 +1,5 @@
 // Stand-in for Futile's particle system (see Futile.cs): particles live out their lifetime.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class FParticleDefinition

@@ -1,4 +1,6 @@
 // Stand-in for Futile's scrolling container (see Futile.cs).
+using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,6 @@
 // Stand-in for Futile's sprites and labels (see Futile.cs): sizes come from the atlas elements.
+using System;
+using System.Linq;
 using UnityEngine;
 
 public class FSprite : FNode

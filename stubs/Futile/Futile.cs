@@ -1,7 +1,10 @@
 // Stand-in for the Futile 2D framework, written from its callers in src/: a scene of nodes, touches
 // and update handlers. Nothing is drawn (a renderer is not rebuilt); Render lists what a frame
 // would show.
+using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 

@@ -1,4 +1,6 @@
 // Stand-in for Futile's random helpers (see Futile.cs).
+using System;
+
 public static class RXRandom
 {
 	private static readonly Random _random = new Random();

@@ -1,5 +1,7 @@
 // Stand-in for the GoKit tween library, written from its callers in src/: tweens of an object's
 // float properties, delays and chains, advanced once a frame by the frame's time.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>

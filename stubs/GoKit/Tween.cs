@@ -1,4 +1,7 @@
 // Stand-in for GoKit's tweens and chains (see Go.cs).
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 public abstract class AbstractTween

@@ -1,4 +1,7 @@
 // Stand-in for GoKit's tween settings (see Go.cs).
+using System;
+using System.Collections.Generic;
+
 public class TweenConfig
 {
 	internal class FloatProp

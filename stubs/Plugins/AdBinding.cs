@@ -1,5 +1,7 @@
 // Stand-in for the iAd plugin binding (interstitials): no ad network here; initializing loads
 // one interstitial at once.
+using System;
+
 public static class AdBinding
 {
 	private static bool _interstitialLoaded;

@@ -1,5 +1,7 @@
 // Stand-in for the AdColony plugin (rewarded video): no ad network here; every configured zone
 // always has a video, which "plays" at once and always grants its reward.
+using System;
+
 public static class AdColony
 {
 	public delegate void VideoFinishedDelegate(bool adShown);

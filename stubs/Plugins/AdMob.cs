@@ -1,5 +1,7 @@
 // Stand-in for the AdMob plugin (interstitials): no ad network here; each request makes one
 // interstitial ready at once. The misspelled names are the plugin's own API.
+using System;
+
 public static class AdMob
 {
 	private static bool _interstitialReady;

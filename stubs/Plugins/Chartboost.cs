@@ -1,5 +1,7 @@
 // Stand-in for the Chartboost plugin (interstitials): no ad network here; caching loads one
 // interstitial at once (for any location), and a shown one is closed straight away.
+using System;
+
 public static class Chartboost
 {
 	public static event Action<string, string> didFinishInterstitialEvent;

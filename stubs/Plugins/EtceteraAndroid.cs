@@ -1,6 +1,9 @@
 // Stand-in for the Etcetera plugin (device alerts, review prompt, local notifications): no
 // device here; alerts and notifications are printed, and the player presses an alert button
 // with pressAlertButton (its "alert BUTTON" command).
+using System;
+using System.Collections.Generic;
+
 public static class EtceteraAndroid
 {
 	private static string _alertPositive;

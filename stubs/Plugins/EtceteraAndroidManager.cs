@@ -1,4 +1,6 @@
 // Stand-in for the Etcetera plugin's event hub: EtceteraAndroid raises this synchronously.
+using System;
+
 public static class EtceteraAndroidManager
 {
 	public static event Action<string> alertButtonClickedEvent;

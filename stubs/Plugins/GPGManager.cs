@@ -1,4 +1,6 @@
 // Stand-in for the Play Games plugin's event hub: PlayGameServices raises these synchronously.
+using System;
+
 public static class GPGManager
 {
 	public static event Action<string> authenticationSucceededEvent;

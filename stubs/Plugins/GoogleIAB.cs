@@ -1,6 +1,9 @@
 // Stand-in for the Google Play billing plugin: no store and no money here; billing is always
 // supported, nothing has been bought before, prices are this stand-in's own, and every purchase
 // is answered unpaid unless a test armed payNextPurchase().
+using System;
+using System.Collections.Generic;
+
 public static class GoogleIAB
 {
 	private static bool _payNext;

@@ -1,4 +1,7 @@
 // Stand-in for the Google billing plugin's event hub: GoogleIAB raises these synchronously.
+using System;
+using System.Collections.Generic;
+
 public static class GoogleIABManager
 {
 	public static event Action billingSupportedEvent;

@@ -1,5 +1,7 @@
 // Stand-in for the Google Play Games plugin (sign-in, leaderboards, achievements): no server
 // here; sign-in always succeeds and scores and achievements are only printed.
+using System;
+
 public static class PlayGameServices
 {
 	private static bool _signedIn;

@@ -1,5 +1,7 @@
 // Stand-in for the Twitter plugin: no network here; the login dialog always signs the user in
 // and posts are only printed.
+using System;
+
 public static class TwitterCombo
 {
 	private static bool _loggedIn;

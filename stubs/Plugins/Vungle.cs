@@ -1,5 +1,7 @@
 // Stand-in for the Vungle plugin (video ads): no ad network here; after init a video is always
 // available and is always watched to the end.
+using System;
+
 public static class Vungle
 {
 	public static event Action onAdStartedEvent;

@@ -1,9 +1,12 @@
 // The player: stands in for Unity's player, which is not rebuilt. It makes the scene's one
 // GameObject with the Futile and GoKit drivers and Main, runs frames of 1/60 s and feeds typed
 // touches and keys. Its entry point reads commands from standard input; the tests call its methods.
+using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.Threading;
 
 namespace UnityEngine
 {

@@ -1,6 +1,10 @@
 // Stand-in for the Unity engine's scripting API: Unity itself is not rebuilt here. It holds only the
 // types and members that src/ and the other stand-ins call; the Player beside it runs the scene.
+using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 
