@@ -30,7 +30,6 @@ public class FNode
 	public float alpha { get { return _alpha; } set { _alpha = Math.Max(0f, Math.Min(1f, value)); } }
 	public float sortZ { get { return _sortZ; } set { _sortZ = value; } }
 	public bool isVisible { get { return _isVisible; } set { _isVisible = value; } }
-	public FContainer container { get { return _container; } }
 
 	/// <summary>
 	/// Ranks single-touch nodes: the one drawn later, on top, ranks higher.

@@ -107,8 +107,6 @@ public class FRadialWipeSprite : FSprite
 
 public class FLetterQuad
 {
-	public char character;
-	public Rect rect;
 }
 
 /// <summary>

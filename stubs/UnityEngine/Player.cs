@@ -20,10 +20,9 @@ namespace UnityEngine
 		public bool paused;
 
 		/// <summary>
-		/// Touches in Futile's points, one entry a frame to come.
+		/// Touches in Futile's points, one a frame to come.
 		/// </summary>
-		private readonly Queue<Vector2[]> _touchFrames = new Queue<Vector2[]>();
-		private readonly Queue<TouchPhase> _touchPhases = new Queue<TouchPhase>();
+		private readonly Queue<Touch> _touchFrames = new Queue<Touch>();
 		private Vector2 _lastTouch;
 		private bool _escape;
 
@@ -31,7 +30,7 @@ namespace UnityEngine
 		{
 			Screen.width = ScreenWidth;
 			Screen.height = ScreenHeight;
-			scene = new GameObject("Main");
+			scene = new GameObject();
 			scene.AddComponent<Futile>();
 			scene.AddComponent<Go>();
 			scene.AddComponent<global::Main>();
@@ -42,11 +41,11 @@ namespace UnityEngine
 			Input.touches = new Touch[0];
 			if (_touchFrames.Count > 0)
 			{
-				Vector2 p = _touchFrames.Dequeue()[0];
+				Touch t = _touchFrames.Dequeue();
 				float s = Futile.screen.displayScale;
 				Vector2 o = new Vector2(Futile.screen.origin.x * Futile.screen.width, Futile.screen.origin.y * Futile.screen.height);
-				Input.touches = new Touch[] { new Touch { fingerId = 0, position = (p + o) * s, deltaPosition = (p - _lastTouch) * s, phase = _touchPhases.Dequeue(), tapCount = 1 } };
-				_lastTouch = p;
+				Input.touches = new Touch[] { new Touch { position = (t.position + o) * s, deltaPosition = (t.position - _lastTouch) * s, phase = t.phase, tapCount = 1 } };
+				_lastTouch = t.position;
 			}
 			if (_escape)
 			{
@@ -71,8 +70,7 @@ namespace UnityEngine
 
 		private void QueueTouch(TouchPhase phase, float x, float y)
 		{
-			_touchFrames.Enqueue(new Vector2[] { new Vector2(x, y) });
-			_touchPhases.Enqueue(phase);
+			_touchFrames.Enqueue(new Touch { position = new Vector2(x, y), phase = phase });
 		}
 
 		/// <summary>

@@ -281,15 +281,8 @@ namespace UnityEngine
 			public float time;
 		}
 
-		public string name;
-
 		internal readonly List<MonoBehaviour> components = new List<MonoBehaviour>();
 		internal readonly List<Invocation> invokes = new List<Invocation>();
-
-		public GameObject(string name)
-		{
-			this.name = name;
-		}
 
 		public T AddComponent<T>() where T : MonoBehaviour, new()
 		{
