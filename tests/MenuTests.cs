@@ -11,19 +11,6 @@ public class MenuTests
 	private const string EUAlert = "alert: Information for users residing in the European Union [OK, close] [See details...]";
 	private const string Tutorial = "\"Ice creams are flying by.\\n\\nTap the ice cream your pet wants to eat\\nbefore time runs out!\"";
 
-	private static FNode Logo()
-	{
-		Page page = Main.Shared()._currentPage;
-		for (int i = 0; i < page.GetChildCount(); i++)
-		{
-			if (page.GetChildAt(i) is FSprite sprite && sprite.element.name == "logo")
-			{
-				return sprite;
-			}
-		}
-		throw new Exception("no logo on the page");
-	}
-
 	/// <summary>
 	/// Prefs for a player with no life left and the next one 90 s away.
 	/// </summary>
@@ -48,7 +35,7 @@ public class MenuTests
 			for (int frame = 0; frame < 660; frame++)
 			{
 				s.player.Frame();
-				turn = Math.Max(turn, Math.Abs(Logo().rotation));
+				turn = Math.Max(turn, Math.Abs(s.Part<FSprite>(sp => sp.element.name == "logo").rotation));
 			}
 			Assert.InRange(turn, 4.9f, 15.1f);
 			Assert.True(s.player.Command("alert See details..."));

@@ -163,17 +163,25 @@ public sealed class Session : IDisposable
 		Assert.Equal(PageType.Game, Page);
 	}
 
-	public List<IceCream> Flying()
+	/// <summary>
+	/// The current page's first child of this type that matches.
+	/// </summary>
+	public T Part<T>(Func<T, bool> match = null) where T : FNode
 	{
 		Page page = Main.Shared()._currentPage;
 		for (int i = 0; i < page.GetChildCount(); i++)
 		{
-			if (page.GetChildAt(i) is FlyingIceCreams flying)
+			if (page.GetChildAt(i) is T part && (match == null || match(part)))
 			{
-				return flying._icecreams;
+				return part;
 			}
 		}
-		throw new InvalidOperationException("no FlyingIceCreams on the page");
+		throw new InvalidOperationException("no " + typeof(T).Name + " on the page");
+	}
+
+	public List<IceCream> Flying()
+	{
+		return Part<FlyingIceCreams>()._icecreams;
 	}
 
 	/// <summary>
