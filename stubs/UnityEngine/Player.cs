@@ -137,7 +137,7 @@ namespace UnityEngine
 		public bool Command(string line)
 		{
 			string[] p = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			string rest = line.Trim().Length > p[0].Length ? line.Trim().Substring(p[0].Length).Trim() : string.Empty;
+			string rest = p.Length > 0 ? line.Trim().Substring(p[0].Length).Trim() : string.Empty;
 			try
 			{
 				switch (p.Length == 0 ? string.Empty : p[0])
