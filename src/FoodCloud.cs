@@ -112,6 +112,7 @@ public class FoodCloud : FContainer
 			  new TweenConfig()
 			  .floatProp("x", _cloudBg.x)
 			  .onComplete((AbstractTween at) => {
+					RemoveChild(_icecream);
 					_icecream = new IceCream(Main.MANAGER_GAME.GetIceCreamSet(), IceCreamDirection.ToTheLeft, GetNextFromPool(), false, false);
 					_icecream.SetPosition(_cloudIn.x, _cloudIn.y);
 					_icecream.sortZ = 5f;

@@ -48,7 +48,8 @@ public class ManagerVungle : MonoBehaviour
     {
         Debug.Log( "onAdViewedEvent. watched: " + watched + ", length: " + length );        
 
-        if ( watched == length )
+        // A full view may report a watched time a little off the length.
+        if ( length - watched < 0.5 )
         {
             Main.MANAGER_WATCHAD.GiveReward();
         }

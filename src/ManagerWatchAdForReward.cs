@@ -82,7 +82,8 @@ public class ManagerWatchAdForReward : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Grants by the last requested type; with NONE nothing is given or used.
+	/// Grants by the last requested type once, then goes back to NONE; with NONE nothing is given
+	/// or used.
 	/// </summary>
 	public void GiveReward(){
 
@@ -97,6 +98,7 @@ public class ManagerWatchAdForReward : MonoBehaviour {
 		}
 
 		UseReward();
+		_currentType = WatchAdForRewardType.NONE;
 
 	}
 

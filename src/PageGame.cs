@@ -204,6 +204,7 @@ public class PageGame : Page, FMultiTouchableInterface {
 		_iceCreamToMunchk.SetPosition(ic.x,ic.y);
 		_iceCreamToMunchk.sortZ = 20f;
 		AddChild(_iceCreamToMunchk);
+		IceCream _thisCopy = _iceCreamToMunchk;
 		
 		Go.to(_iceCreamToMunchk, 0.5f, new TweenConfig().
 		      setDelay(0.05f).
@@ -212,7 +213,7 @@ public class PageGame : Page, FMultiTouchableInterface {
 		      floatProp("scale", 0.2f).
 		      floatProp("alpha", 0.3f).
 		      onComplete(delegate (AbstractTween at) {
-			    RemoveChild(_iceCreamToMunchk);
+			    RemoveChild(_thisCopy);
 				
 				_hero.SetEmotion(HeroEmotion.Munchking);
 		}));

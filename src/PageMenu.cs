@@ -47,8 +47,7 @@ public class PageMenu : Page, FMultiTouchableInterface {
 		_pointsBar.sortZ = 201f;
 		AddChild(_pointsBar);
 		
-		// The best score bar is hidden until a score of at least 1 exists, yet it still takes
-		// taps.
+		// The best score bar is hidden, and takes no taps, until a score of at least 1 exists.
 		if(Main.MANAGER_POINTS.GetBestPoints()<1){
 			_pointsBar.isVisible = false;
 		}
@@ -171,7 +170,7 @@ public class PageMenu : Page, FMultiTouchableInterface {
 					
 				}
 				
-				if(_pointsBar.MyGetTextureRect().Contains(_pointsBar.MyGetLocalTouchPosition(touch))){
+				if(_pointsBar.isVisible && _pointsBar.MyGetTextureRect().Contains(_pointsBar.MyGetLocalTouchPosition(touch))){
 					
 					// Bounces the bar before opening the leaderboard; it ends at its own scale, 1.
 					Go.to(_pointsBar, 0.1f, new TweenConfig().

@@ -295,6 +295,16 @@ public class PageStore : Page, FMultiTouchableInterface
 
         InitProducts();
 
+        // These events are static, so the handlers must be removed in End. If not, a closed page
+        // would keep reacting to store and info box events.
+        InfoBox.ClickedOK += eventInfoBoxClickedOK;
+        InfoBox.ClickedCancel += eventInfoBoxClickedCancel;
+
+        InfoBox.OnOpen += eventInfoBoxOnOpen;
+        InfoBox.OnClose += eventInfoBoxOnClose;
+
+        ManagerStore.OnProductBought += eventManagerStoreOnProductBought;
+
         // Without a store connection or billing, the coins tab is hidden, the page opens on treat
         // sets, and the player is told why.
         if (!Main.MANAGER_STORE.IsConnectionError() && Main.MANAGER_STORE.IsBillingSupported())
@@ -314,16 +324,6 @@ public class PageStore : Page, FMultiTouchableInterface
             _infoBox.Open("Can't connect to the store.\n\n Please check device settings\nor internet connection.", this, "STORE_CONNECTION_ERROR", InfoBoxType.OK);
 
         }
-
-        // These events are static, so the handlers must be removed in End. If not, a closed page
-        // would keep reacting to store and info box events.
-        InfoBox.ClickedOK += eventInfoBoxClickedOK;
-        InfoBox.ClickedCancel += eventInfoBoxClickedCancel;
-
-        InfoBox.OnOpen += eventInfoBoxOnOpen;
-        InfoBox.OnClose += eventInfoBoxOnClose;
-
-        ManagerStore.OnProductBought += eventManagerStoreOnProductBought;
 
     }
 
@@ -749,12 +749,13 @@ public class PageStore : Page, FMultiTouchableInterface
 
     /// <summary>
     /// The Escape key (Android back) takes the same bounce-and-leave path as tapping Back. It is
-    /// ignored while an info box is open so that the box stays in charge of input.
+    /// ignored while an info box is open so that the box stays in charge of input, and while a
+    /// button's tween runs.
     /// </summary>
     private void Update()
     {
 
-        if (Input.GetKeyDown(KeyCode.Escape) && !_infoBox._isOpened)
+        if (Input.GetKeyDown(KeyCode.Escape) && !_infoBox._isOpened && !_btnBlock)
         {
 
             // Set before the tween starts so that tab and back taps are ignored until the page

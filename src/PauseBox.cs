@@ -146,6 +146,10 @@ public class PauseBox : FContainer, FSingleTouchableInterface
             // AddChild is called again on each Open while lives are available.
             _cont.AddChild(_btnRestart);
         }
+        else
+        {
+            _cont.RemoveChild(_btnRestart);
+        }
 
         container.AddChild(this);
         // Escape, Android's back key, raises ClickedBack through Update while the overlay is

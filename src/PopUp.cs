@@ -101,8 +101,7 @@ public class PopUp : FContainer
     }
 
     /// <summary>
-    /// The pulse between 1.1 and 0.85 restarts itself forever, every 1 s. Nothing here stops it
-    /// when the popup is removed.
+    /// The pulse between 1.1 and 0.85 restarts itself every 1 s while the popup is on the stage.
     /// </summary>
     private void AnimNewBest()
     {
@@ -110,7 +109,10 @@ public class PopUp : FContainer
         {
             Go.to(_lblNewBest, 0.5f, new TweenConfig().floatProp("scale", 0.85f).onComplete(at2 =>
             {
-                AnimNewBest();
+                if (IsOnStage())
+                {
+                    AnimNewBest();
+                }
             }));
         }));
     }

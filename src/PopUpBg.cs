@@ -55,7 +55,7 @@ public class PopUpBg : FContainer
 
     public float GetWidth()
     {
-        return _bg.width + _bgSideL.width + _bgSideR.width - 2;
+        return _bg.width + _bgSideL.width + System.Math.Abs(_bgSideR.width) - 2;
     }
 
     public float GetHeight()

@@ -126,10 +126,9 @@ public class StoreButton : FContainer
 
     public void UpdateColors()
     {
-        // Only Selected gets inverted colours here, so a Purchased button goes back to normal
-        // colours after this call.
-        _txt.color = (_type == StoreButtonType.Selected) ? ManagerColor.Get(MyColor.ButtonInside) : ManagerColor.Get(MyColor.ButtonBackground);
-        _bg.color = (_type == StoreButtonType.Selected) ? ManagerColor.Get(MyColor.ButtonBackground) : ManagerColor.Get(MyColor.ButtonInside);
+        // Selected and Purchased keep their inverted colours, as in OnInit.
+        _txt.color = (_type == StoreButtonType.Selected || _isPurchased) ? ManagerColor.Get(MyColor.ButtonInside) : ManagerColor.Get(MyColor.ButtonBackground);
+        _bg.color = (_type == StoreButtonType.Selected || _isPurchased) ? ManagerColor.Get(MyColor.ButtonBackground) : ManagerColor.Get(MyColor.ButtonInside);
     }
 
     /// <summary>

@@ -45,5 +45,15 @@ public class JobTests
 			Assert.True(s.Shows("cloud_body"));
 			Assert.Equal(PageType.Game, s.Page);
 		}
+		using (Session s = new Session(Session.Seen()))
+		{
+			// Two wanted treats tapped 0.1 s apart: both flying copies go, and the cloud shows one
+			// treat.
+			s.Play();
+			s.TwoRightTreats();
+			s.Wait(1.5f);
+			Assert.Throws<InvalidOperationException>(() => s.Part<IceCream>());
+			Assert.Single(s.All(), d => d.name.StartsWith("ic_") && d.width == 48);
+		}
 	}
 }

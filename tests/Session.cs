@@ -186,9 +186,9 @@ public sealed class Session : IDisposable
 
 	/// <summary>
 	/// A flying treat well on the screen with no other treat over it, that is (or is not) the one
-	/// the cloud shows.
+	/// the cloud shows, and is not the one given.
 	/// </summary>
-	private IceCream ClearTreat(bool wanted)
+	private IceCream ClearTreat(bool wanted, IceCream besides = null)
 	{
 		List<IceCream> flying = Flying();
 		// The cloud's treat is drawn at 0.8 of a flying one's size.
@@ -200,7 +200,7 @@ public sealed class Session : IDisposable
 		for (int i = flying.Count - 1; i >= 0; i--)
 		{
 			IceCream ic = flying[i];
-			if (("ic_" + (int)ic._set + "_" + ic._iceCreamNum == cloud) == wanted && ic.x > 40 && ic.x < 320 && !flying.Where((o, j) => j != i).Any(o => Math.Abs(o.x - ic.x) < 30 && Math.Abs(o.y - ic.y) < 30))
+			if (("ic_" + (int)ic._set + "_" + ic._iceCreamNum == cloud) == wanted && ic != besides && ic.x > 40 && ic.x < 320 && !flying.Where((o, j) => j != i).Any(o => Math.Abs(o.x - ic.x) < 30 && Math.Abs(o.y - ic.y) < 30))
 			{
 				return ic;
 			}
@@ -232,6 +232,31 @@ public sealed class Session : IDisposable
 			}
 		}
 		throw new InvalidOperationException("the wanted treat did not come");
+	}
+
+	/// <summary>
+	/// Taps two treats that the cloud shows, 0.1 s apart, once both are clear on the screen; a new
+	/// game is started every 10 s without them.
+	/// </summary>
+	public void TwoRightTreats()
+	{
+		for (int frame = 1; frame < 18000; frame++)
+		{
+			IceCream first = ClearTreat(true);
+			IceCream second = first == null ? null : ClearTreat(true, first);
+			if (second != null)
+			{
+				Tap(first.x, first.y, 0.1f);
+				Tap(second.x, second.y, 0.02f);
+				return;
+			}
+			player.Frame();
+			if (frame % 600 == 0)
+			{
+				Main.Shared().GoToPage(PageType.Game);
+			}
+		}
+		throw new InvalidOperationException("two wanted treats did not come");
 	}
 
 	/// <summary>
