@@ -47,8 +47,8 @@ public class JobTests
 		}
 		using (Session s = new Session(Session.Seen()))
 		{
-			// Two wanted treats tapped 0.1 s apart: both flying copies go, and the cloud shows one
-			// treat.
+			// Two wanted treats tapped two frames apart: both flying copies go, and the cloud shows
+			// one treat.
 			s.Play();
 			s.TwoRightTreats();
 			s.Wait(1.5f);

@@ -185,10 +185,10 @@ public sealed class Session : IDisposable
 	}
 
 	/// <summary>
-	/// A flying treat well on the screen with no other treat over it, that is (or is not) the one
-	/// the cloud shows, and is not the one given.
+	/// A flying treat well on the screen with no other treat within room points (a touch takes a
+	/// 50-point square), that is (or is not) the one the cloud shows, and is not the one given.
 	/// </summary>
-	private IceCream ClearTreat(bool wanted, IceCream besides = null)
+	private IceCream ClearTreat(bool wanted, IceCream besides = null, float room = 30f)
 	{
 		List<IceCream> flying = Flying();
 		// The cloud's treat is drawn at 0.8 of a flying one's size.
@@ -200,7 +200,7 @@ public sealed class Session : IDisposable
 		for (int i = flying.Count - 1; i >= 0; i--)
 		{
 			IceCream ic = flying[i];
-			if (("ic_" + (int)ic._set + "_" + ic._iceCreamNum == cloud) == wanted && ic != besides && ic.x > 40 && ic.x < 320 && !flying.Where((o, j) => j != i).Any(o => Math.Abs(o.x - ic.x) < 30 && Math.Abs(o.y - ic.y) < 30))
+			if (("ic_" + (int)ic._set + "_" + ic._iceCreamNum == cloud) == wanted && ic != besides && ic.x > 40 && ic.x < 320 && !flying.Where((o, j) => j != i).Any(o => Math.Abs(o.x - ic.x) < room && Math.Abs(o.y - ic.y) < room))
 			{
 				return ic;
 			}
@@ -209,21 +209,17 @@ public sealed class Session : IDisposable
 	}
 
 	/// <summary>
-	/// Taps the treat that the cloud shows once one is clear on the screen, and gives the mood shown
-	/// then (mouth_N: N coins before the pet's gift). The lanes deal their treats at random, so in
-	/// about 2% of games it is not there within 10 s (while the mood is still 1 or more): then a new
-	/// game is started.
+	/// Runs frames until find gives what it looks for. The lanes deal their treats at random, so a
+	/// new game is started every 10 s without it.
 	/// </summary>
-	public int RightTreat()
+	private T Await<T>(Func<T> find, int frames) where T : class
 	{
-		for (int frame = 1; frame < 1800; frame++)
+		for (int frame = 1; frame < frames; frame++)
 		{
-			IceCream ic = ClearTreat(true);
-			if (ic != null)
+			T found = find();
+			if (found != null)
 			{
-				int mood = All().First(d => d.name.Length == 7 && d.name.StartsWith("mouth_")).name[6] - '0';
-				Tap(ic.x, ic.y, 0.02f);
-				return mood;
+				return found;
 			}
 			player.Frame();
 			if (frame % 600 == 0)
@@ -235,28 +231,33 @@ public sealed class Session : IDisposable
 	}
 
 	/// <summary>
-	/// Taps two treats that the cloud shows, 0.1 s apart, once both are clear on the screen; a new
-	/// game is started every 10 s without them.
+	/// Taps the treat that the cloud shows once one is clear on the screen, and gives the mood shown
+	/// then (mouth_N: N coins before the pet's gift). In about 2% of games it is not there within
+	/// 10 s (while the mood is still 1 or more).
+	/// </summary>
+	public int RightTreat()
+	{
+		IceCream ic = Await(() => ClearTreat(true), 1800);
+		int mood = All().First(d => d.name.Length == 7 && d.name.StartsWith("mouth_")).name[6] - '0';
+		Tap(ic.x, ic.y, 0.02f);
+		return mood;
+	}
+
+	/// <summary>
+	/// Taps two treats that the cloud shows, two frames apart, once both are clear on the screen; the
+	/// second has 40 points of room, as a lane's treats close in by a few points a frame. That can
+	/// take thousands of frames, so up to 60,000 are run.
 	/// </summary>
 	public void TwoRightTreats()
 	{
-		for (int frame = 1; frame < 18000; frame++)
+		IceCream[] two = Await(() =>
 		{
 			IceCream first = ClearTreat(true);
-			IceCream second = first == null ? null : ClearTreat(true, first);
-			if (second != null)
-			{
-				Tap(first.x, first.y, 0.1f);
-				Tap(second.x, second.y, 0.02f);
-				return;
-			}
-			player.Frame();
-			if (frame % 600 == 0)
-			{
-				Main.Shared().GoToPage(PageType.Game);
-			}
-		}
-		throw new InvalidOperationException("two wanted treats did not come");
+			IceCream second = first == null ? null : ClearTreat(true, first, 40f);
+			return second == null ? null : new IceCream[] { first, second };
+		}, 60000);
+		Tap(two[0].x, two[0].y, 0.04f);
+		Tap(two[1].x, two[1].y, 0.02f);
 	}
 
 	/// <summary>
