@@ -39,7 +39,7 @@ public class FlyingIceCreams : FContainer
 		{
 			_frameToSpawn[i] = 0;
 			_icecreamShuffledIndexes[i] = 0;
-			_icecreamShuffledArrays[i] = GetShuffledRuneNumbersArray();
+			_icecreamShuffledArrays[i] = GetShuffledIceCreamNumbersArray();
 		}
 	}
 	
@@ -61,7 +61,7 @@ public class FlyingIceCreams : FContainer
 				if(_icecreamShuffledIndexes[row] == _icecreamShuffledArrays[row].Length)
 				{
 					_icecreamShuffledIndexes[row] = 0;
-					_icecreamShuffledArrays[row] = GetShuffledRuneNumbersArray();
+					_icecreamShuffledArrays[row] = GetShuffledIceCreamNumbersArray();
 				}
 				SpawnIceCream(row, n);
 				// Next spawn comes 30 to 59 frames later, assuming RXRandom.Range excludes the
@@ -83,7 +83,7 @@ public class FlyingIceCreams : FContainer
 		}
 	}
 	
-	private int[] GetShuffledRuneNumbersArray()
+	private int[] GetShuffledIceCreamNumbersArray()
 	{
 		int[] arr = new int[]{0,1,2,3,4,5,6,7,8,9,10,11,12,13,14,15,16,17,18,19};
 		for(int i = 0; i < arr.Length; i++)

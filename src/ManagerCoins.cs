@@ -6,7 +6,7 @@ using UnityEngine;
 public class ManagerCoins : MonoBehaviour
 {
 	private int _coins;
-	private int _multiplayer;
+	private int _multiplier;
 	
 	private void Start()
 	{
@@ -22,7 +22,7 @@ public class ManagerCoins : MonoBehaviour
 			PlayerPrefs.SetInt("CoinsMulti", 1);
 		}
 		
-		_multiplayer = PlayerPrefs.GetInt("CoinsMulti");
+		_multiplier = PlayerPrefs.GetInt("CoinsMulti");
 	}
 	
 	public int GetCoins()
@@ -30,11 +30,11 @@ public class ManagerCoins : MonoBehaviour
 		return _coins;
 	}
 	
-	public void AddCoins(int value, bool ignoreMultiplayer=false)
+	public void AddCoins(int value, bool ignoreMultiplier=false)
 	{
-		// The multiplier applies unless ignoreMultiplayer is set; for example 50 coins with the
+		// The multiplier applies unless ignoreMultiplier is set; for example 50 coins with the
 		// doubler adds 100.
-		_coins += value * (ignoreMultiplayer ? 1 : _multiplayer);
+		_coins += value * (ignoreMultiplier ? 1 : _multiplier);
 		PlayerPrefs.SetInt("Coins", _coins);
 		
 		CheckGameAchievements();
@@ -49,8 +49,8 @@ public class ManagerCoins : MonoBehaviour
 	
 	public void EnableCoidDoubler()
 	{
-		_multiplayer = 2;
-		PlayerPrefs.SetInt("CoinsMulti", _multiplayer);
+		_multiplier = 2;
+		PlayerPrefs.SetInt("CoinsMulti", _multiplier);
 	}
 	
 	private void CheckGameAchievements()
