@@ -107,7 +107,7 @@ public class FoodCloud : FContainer
 		RemoveChild(_icecream);
 		// This tween animates x to its current value, so it does nothing but wait out the
 		// one-second delay.
-		Go.to((object) _cloudBg,
+		Go.to(_cloudBg,
 			  1f,
 			  new TweenConfig()
 			  .floatProp("x", _cloudBg.x)

@@ -127,19 +127,19 @@ public class Hero : FContainer
 		
 		// t1 and t2 each appear three times in the chain; t3 comes last and its completion takes
 		// the sprite away and clears _immaMunching.
-		Tween t1 = new Tween((object) _munchk,
+		Tween t1 = new Tween(_munchk,
 				  0.1f,
 				  new TweenConfig()
 				  .floatProp("y", _munchk.y + 3, false)
 				  .floatProp("x", _munchk.x + 1)
 				  );
-		Tween t2 = new Tween((object) _munchk,
+		Tween t2 = new Tween(_munchk,
 				  0.1f,
 				  new TweenConfig()
 				  .floatProp("y", _munchk.y - 3, false)
 				  .floatProp("x", _munchk.x - 1)
 				  );
-		Tween t3 = new Tween((object) _munchk,
+		Tween t3 = new Tween(_munchk,
 				  0.1f,
 				  new TweenConfig()
 				  .floatProp("y", _munchk.y - 3, false)

@@ -61,9 +61,9 @@ public class ManagerCoins : MonoBehaviour
 		
 		// Integer percentage of each goal; for example 2500 coins gives 250, 25 and 2, and the
 		// first is then clamped to 100.
-		int c1V = Mathf.FloorToInt((float)(_coins*100/c1));
-		int c2V = Mathf.FloorToInt((float)(_coins*100/c2));
-		int c3V = Mathf.FloorToInt((float)(_coins*100/c3));
+		int c1V = Mathf.FloorToInt(_coins*100/c1);
+		int c2V = Mathf.FloorToInt(_coins*100/c2);
+		int c3V = Mathf.FloorToInt(_coins*100/c3);
 		
 		// the percentage can't be over %100
 		if (c1V > 100) c1V = 100;
