@@ -127,7 +127,7 @@ public class ManagerLifes : MonoBehaviour
 
     public void Give5Lives()
     {
-        SetLifesAvailable( 5 );
+        SetLifesAvailable( MAX_LIFES );
     }
     public void Give1Life()
     {
@@ -135,7 +135,7 @@ public class ManagerLifes : MonoBehaviour
     }
     private void SetLifesAvailable( int lifes )
     {
-        if ( lifes <= 5 && lifes >= 0 )
+        if ( lifes <= MAX_LIFES && lifes >= 0 )
         {
             _lifesAvailable = lifes;
             PlayerPrefs.SetInt( "LifesAvailable", _lifesAvailable );
